@@ -1,0 +1,3 @@
+using UnityEngine.Networking;
+
+public delegate void NetworkReaderDelegate(NetworkReader reader);

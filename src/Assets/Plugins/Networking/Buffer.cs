@@ -1,0 +1,7 @@
+using System;
+using UnityEngine.Networking;
+
+
+public abstract class Buffer : MessageBase {
+	public abstract short getID ();
+}

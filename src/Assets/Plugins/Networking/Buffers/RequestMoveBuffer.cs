@@ -1,0 +1,28 @@
+using UnityEngine;
+using UnityEngine.Networking;
+
+public class RequestMoveBuffer : RequestBuffer {
+
+	public int id;
+	public Vector2 position;
+	public Vector2 speed;
+	public float rotation;
+
+	public RequestMoveBuffer() :base() {
+	}
+
+	public override short getID (){ return PacketCode.RequestMove; }
+
+	public override void Serialize (NetworkWriter writer){
+		writer.WritePackedUInt32 ((uint)id);
+		writer.Write (position);
+		writer.Write (speed);
+		writer.Write (rotation);
+	}
+	public override void Deserialize (NetworkReader reader){
+		id = (int)reader.ReadPackedUInt32 ();
+		position = reader.ReadVector2 ();
+		speed = reader.ReadVector2 ();
+		rotation = reader.ReadSingle ();
+	}
+}
