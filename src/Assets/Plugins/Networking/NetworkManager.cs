@@ -5,7 +5,7 @@ using UnityEngine.Networking;
 
 public abstract class NetworkManager {
 	
-	private static bool isAServer = false;
+	private static bool isAServer = Array.IndexOf(Environment.GetCommandLineArgs(), "-server") > 0;
 	private static bool connectedToServer = false;
 	private static int reliableChannelID;
 	private static int hostID;
