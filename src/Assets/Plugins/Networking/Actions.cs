@@ -61,6 +61,7 @@ public abstract class Actions {
 		if ( buffer.parentSpaceShipID != -1 ){
 			newGameObject.transform.parent = GameController.largeSpaceShips[buffer.parentSpaceShipID].transform.FindChild ("Internals/Characters");
 			newGameObject.GetComponent<CharController>().largeSpaceShipID = buffer.parentSpaceShipID;
+			newGameObject.GetComponent<CharController>().spaceShipInternals = newGameObject.transform.parent.parent.gameObject;
 		}
 		GameController.registerNewSharedGameObject (newGameObject);
 	}
