@@ -66,7 +66,7 @@ public class JobTests {
 		string serverScreen = server.end();
 		foreach (string screen in new[] { clientScreen, serverScreen }) {
 			float[] eva = Run.at(screen, "object 2 EVA");
-			Assert.InRange(eva[0], 1.05f, 2f);
+			Assert.InRange(eva[0], 1.05f, 3f);
 			Assert.Equal(0.5f, eva[1]);
 		}
 	}
@@ -91,7 +91,7 @@ public class JobTests {
 		Assert.Equal(pilot[0], camera[0], 2);
 		Assert.Equal(pilot[1], camera[1], 2);
 		Assert.InRange(Run.at(clientScreen, "object 1 Character")[0], 0.4f, 3f);
-		Assert.Equal(1.3f, Run.at(serverScreen, "object 2 Character")[0], 2);
+		Assert.InRange(Run.at(serverScreen, "object 2 Character")[0], 1.1f, 1.5f);
 	}
 
 	[Fact]

@@ -50,7 +50,7 @@ namespace UnityEngine.Networking {
 			return hosts.Count - 1;
 		}
 
-		public static int Connect(int hostId, string address, int port, int exeptionConnectionId, out byte error) {
+		public static int Connect(int hostId, string address, int port, int exceptionConnectionId, out byte error) {
 			error = (byte)NetworkError.Ok;
 			int id = nextConnectionId++;
 			try {
