@@ -121,7 +121,7 @@ public class JobTests {
 }
 
 sealed class Run : IDisposable {
-	private const int serverPort = 213431 & 0xFFFF;
+	private const int serverPort = 16823;
 	private readonly string folder = Directory.CreateTempSubdirectory().FullName;
 	private readonly StringBuilder output = new StringBuilder();
 	private readonly Process process;

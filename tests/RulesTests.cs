@@ -48,6 +48,14 @@ public class RulesTests {
 	}
 
 	[Fact]
+	public void aClientIsConnectedFromItsConnectEventToItsDisconnectEvent() {
+		NetworkManager.onConnected(1);
+		Assert.True(NetworkManager.isConnectedToServer());
+		NetworkManager.onDisconnected(1);
+		Assert.False(NetworkManager.isConnectedToServer());
+	}
+
+	[Fact]
 	public void movingDriftsBySpeedInEachFrame() {
 		GameObject drifting = new GameObject("Drifting");
 		drifting.AddComponent<Moving>().speed = new Vector2(1, -2);

@@ -42,9 +42,8 @@ namespace UnityEngine.Networking {
 		public static void Init(GlobalConfig config) {
 		}
 
-		// Listens on 127.0.0.1 at the port's low 16 bits
 		public static int AddHost(HostTopology topology, int port) {
-			TcpListener listener = new TcpListener(IPAddress.Loopback, port & 0xFFFF);
+			TcpListener listener = new TcpListener(IPAddress.Loopback, port);
 			listener.Start();
 			hosts.Add(listener);
 			return hosts.Count - 1;
@@ -54,7 +53,7 @@ namespace UnityEngine.Networking {
 			error = (byte)NetworkError.Ok;
 			int id = nextConnectionId++;
 			try {
-				connections[id] = new TcpClient(address, port & 0xFFFF).Client;
+				connections[id] = new TcpClient(address, port).Client;
 				events.Enqueue((NetworkEventType.ConnectEvent, id));
 			} catch (SocketException) {
 				events.Enqueue((NetworkEventType.DisconnectEvent, id));

@@ -29,8 +29,8 @@ public abstract class NetworkManager {
 		reliableChannelID = config.AddChannel (QosType.ReliableSequenced);
 
 		HostTopology topology = new HostTopology (config, 64);
-		if (isAServer) hostID = NetworkTransport.AddHost (topology, 213431);
-		else hostID = NetworkTransport.AddHost (topology, 213430);
+		if (isAServer) hostID = NetworkTransport.AddHost (topology, 16823);
+		else hostID = NetworkTransport.AddHost (topology, 16822);
 
 
 
@@ -56,7 +56,7 @@ public abstract class NetworkManager {
 
 		if (!isAServer) {
 			byte error;
-			NetworkTransport.Connect (hostID, "127.0.0.1", 213431, 0, out error);
+			NetworkTransport.Connect (hostID, "127.0.0.1", 16823, 0, out error);
 		} else {
 			GameController.initGame ();
 		}
@@ -104,6 +104,7 @@ public abstract class NetworkManager {
 			registerNewPlayer (connectionID);
 		} else {
 			serverID = connectionID;
+			connectedToServer = true;
 			Log.append ("Client connected");
 			Debug.Log ("Connected");
 		}
@@ -116,6 +117,7 @@ public abstract class NetworkManager {
 			clientIDs.Remove (connectionID);
 		} else {
 			Debug.Assert (false);
+			connectedToServer = false;
 			Log.append ("Client disconnected");
 			Debug.Log ("Disconnected from server");
 		}
