@@ -35,22 +35,15 @@ public abstract class NetworkManager {
 
 
 
-		int code = PacketCode.Message;
-		registerHandler( (short)code, Actions.writeMessage );
-		code = PacketCode.Move;
-		registerHandler( (short)code, Actions.move );
-		code = PacketCode.EVA;
-		registerHandler( (short)code, Actions.EVA );
-		code = PacketCode.Spawn;
-		registerHandler( (short)code, Actions.spawn );
-		code = PacketCode.NewPlayer;
-		registerHandler( (short)code, Actions.newPlayer );
+		registerHandler( PacketCode.Message, Actions.writeMessage );
+		registerHandler( PacketCode.Move, Actions.move );
+		registerHandler( PacketCode.EVA, Actions.EVA );
+		registerHandler( PacketCode.Spawn, Actions.spawn );
+		registerHandler( PacketCode.NewPlayer, Actions.newPlayer );
 
 
-		code = PacketCode.RequestMessage;
-		registerHandler( (short)code, Requests.sendMessage);
-		code = PacketCode.RequestEVA;
-		registerHandler( (short)code, Requests.EVA );
+		registerHandler( PacketCode.RequestMessage, Requests.sendMessage);
+		registerHandler( PacketCode.RequestEVA, Requests.EVA );
 
 
 
