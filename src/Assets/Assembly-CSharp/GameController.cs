@@ -41,7 +41,7 @@ public class GameController : MonoBehaviour {
 		if ( velocity.magnitude > 0 ) newGameObject.GetComponent<Rigidbody2D> ().velocity = velocity;
 
 		SharedGameObject sharedGameObject = newGameObject.GetComponent<SharedGameObject> ();
-		sharedGameObject.GetComponent<SharedGameObject> ().id = id;
+		sharedGameObject.id = id;
 
 		if ( newGameObject.GetComponent<CharController>() != null ){
 			newGameObject.transform.position = new Vector3 (position.x, position.y, -1);

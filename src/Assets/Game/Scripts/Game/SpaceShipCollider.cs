@@ -14,6 +14,6 @@ public class SpaceShipCollider : MonoBehaviour
 	void Update ()
     {
         internals.position = transform.position;
-        internals.transform.rotation = transform.rotation;
+        internals.rotation = transform.rotation;
 	}
 }
