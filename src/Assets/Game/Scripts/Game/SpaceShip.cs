@@ -5,12 +5,12 @@ public abstract class SpaceShip : SharedGameObject
     protected SpaceShip() { }
 
 	// Use this for initialization
-	new void Start ()
+	void Start ()
     {
 	}
 
 	// Update is called once per frame
-	new void Update ()
+	void Update ()
     {
 	}
 }
